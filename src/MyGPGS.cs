@@ -47,17 +47,17 @@ public class MyGPGS : MonoBehaviour {
 		// chapters 1 to 3. Values 0 and 1 unlock nothing.
 		ch--;
         // Only this unlock may prompt sign-in, and only when the last sign-in succeeded.
-        if (ch >= 1) UnlockAchievement("YOUR_ACHIEVEMENT_ID_CHAPTER_1", 100, SilentLoginMaybeAvailable);
-        if (ch >= 2) UnlockAchievement("YOUR_ACHIEVEMENT_ID_CHAPTER_2", 100, false);
-        if (ch >= 3) UnlockAchievement("YOUR_ACHIEVEMENT_ID_CHAPTER_3", 100, false);
-        if (ch >= 4) UnlockAchievement("YOUR_ACHIEVEMENT_ID_CHAPTER_4", 100, false);
-        if (ch >= 5) UnlockAchievement("YOUR_ACHIEVEMENT_ID_CHAPTER_5", 100, false);
-        if (ch >= 6) UnlockAchievement("YOUR_ACHIEVEMENT_ID_CHAPTER_6", 100, false);
-        if (ch >= 7) UnlockAchievement("YOUR_ACHIEVEMENT_ID_CHAPTER_7", 100, false);
-        if (ch >= 8) UnlockAchievement("YOUR_ACHIEVEMENT_ID_CHAPTER_8", 100, false);
-        if (ch >= 9) UnlockAchievement("YOUR_ACHIEVEMENT_ID_CHAPTER_9", 100, false);
-        if (ch >= 10) UnlockAchievement("YOUR_ACHIEVEMENT_ID_CHAPTER_10", 100, false);
-        if (ch >= 11) UnlockAchievement("YOUR_ACHIEVEMENT_ID_CHAPTER_11", 100, false);
+        if (ch >= 1) UnlockAchievement(GPGSIds.achievement_chapitre_1, 100, SilentLoginMaybeAvailable);
+        if (ch >= 2) UnlockAchievement(GPGSIds.achievement_chapitre_2, 100, false);
+        if (ch >= 3) UnlockAchievement(GPGSIds.achievement_chapitre_3, 100, false);
+        if (ch >= 4) UnlockAchievement(GPGSIds.achievement_chapitre_4, 100, false);
+        if (ch >= 5) UnlockAchievement(GPGSIds.achievement_chapitre_5, 100, false);
+        if (ch >= 6) UnlockAchievement(GPGSIds.achievement_chapitre_6, 100, false);
+        if (ch >= 7) UnlockAchievement(GPGSIds.achievement_chapitre_7, 100, false);
+        if (ch >= 8) UnlockAchievement(GPGSIds.achievement_chapitre_8, 100, false);
+        if (ch >= 9) UnlockAchievement(GPGSIds.achievement_chapitre_9, 100, false);
+        if (ch >= 10) UnlockAchievement(GPGSIds.achievement_chapitre_10, 100, false);
+        if (ch >= 11) UnlockAchievement(GPGSIds.achievement_chapitre_11, 100, false);
 	}
 	public void ProgressScreenshot() {
 		int a = MyPlayerPrefs.GetInt("nbScreenshot", 0);
