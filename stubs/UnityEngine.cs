@@ -142,9 +142,8 @@ namespace UnityEngine {
 	}
 
 	public class Sprite {
-		public Texture2D texture;
 		public Rect rect;
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect }; }
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { rect = rect }; }
 	}
 
 	public class TextAsset {
