@@ -23,6 +23,7 @@ public class GetWWWCrypt : MonoBehaviour {
 	IEnumerator Send(WWW www, Action<SortedDictionary<string, string>> callback, Action error) {
 		yield return www;
 		if (!string.IsNullOrEmpty(www.error)) {
+			www.Dispose();
 			error();
 			yield break;
 		}
@@ -31,6 +32,7 @@ public class GetWWWCrypt : MonoBehaviour {
 			string[] kv = pair.Split('=', 2);
 			if (kv.Length == 2) SD[WebUtility.UrlDecode(kv[0])] = WebUtility.UrlDecode(kv[1]);
 		}
+		www.Dispose();
 		callback(SD);
 	}
 }

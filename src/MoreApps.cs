@@ -36,6 +36,7 @@ public class MoreApps : MonoBehaviour {
         yield return www;
 
         var tex = www.texture;
+        www.Dispose();
         // Scaled to 200x200 first, so the sprite rect below uses the scaled size.
         TextureScale.Bilinear(tex, 200, 200);
         this.GetComponent<Image>().sprite = Sprite.Create(tex, new Rect (0f, 0f, tex.width, tex.height), new Vector2 (0.5f, 0.5f));

@@ -98,7 +98,7 @@ namespace UnityEngine {
 		public void AddField(string name, string value) { fields.Add(new KeyValuePair<string, string>(name, value)); }
 	}
 
-	public class WWW {
+	public class WWW : IDisposable {
 		static HttpClient http = new HttpClient();
 		byte[] bytes;
 		public string text = "", error;
@@ -120,6 +120,7 @@ namespace UnityEngine {
 			tex.SetPixels(pixels);
 			return tex;
 		} }
+		public void Dispose() { bytes = null; }
 	}
 
 	public class Texture2D {
