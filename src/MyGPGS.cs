@@ -60,13 +60,13 @@ public class MyGPGS : MonoBehaviour {
         if (ch >= 11) UnlockAchievement(GPGSIds.achievement_chapitre_11, 100, false);
 	}
 	public void ProgressScreenshot() {
-		int a = MyPlayerPrefs.GetInt("nbScreenshot", 0);
-		a++;
+		int nbScreenshot = MyPlayerPrefs.GetInt("nbScreenshot", 0);
+		nbScreenshot++;
 
 		// Each screenshot adds 10, so the tenth reports 100. The count is saved even when no
 		// report is sent.
-		UnlockAchievement("YOUR_ACHIEVEMENT_ID_SCREENSHOT", a * 10f, false);
-		MyPlayerPrefs.SetInt("nbScreenshot", a);
+		UnlockAchievement("YOUR_ACHIEVEMENT_ID_SCREENSHOT", nbScreenshot * 10f, false);
+		MyPlayerPrefs.SetInt("nbScreenshot", nbScreenshot);
     }
     
     
