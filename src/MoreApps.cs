@@ -16,11 +16,10 @@ public class MoreApps : MonoBehaviour {
         // Amazon builds send no request, so the icon stays hidden and urlApps stays empty.
         if (Amazon.isItAmazon()) return;
 
-        GetWWWCrypt w = GetWWWCrypt.GetInstance();
         SortedDictionary<string, string> SD = new SortedDictionary<string, string>();
         SD.Add("apps", Config.GetInstance().Bundle);
         SD.Add("lang", i18n.GetInstance().GetLangue());
-        w.POST(urlPromoteApps, SD, CallbackGetPromoteApps, () => {});
+        GetWWWCrypt.GetInstance().POST(urlPromoteApps, SD, CallbackGetPromoteApps, () => {});
     }
 
     void CallbackGetPromoteApps(SortedDictionary<string, string> SD2) {
@@ -28,8 +27,7 @@ public class MoreApps : MonoBehaviour {
         // hidden.
         if (SD2.ContainsKey("url")) {
             urlApps = SD2["url"];
-            WWW www = new WWW (SD2["img"]);
-            StartCoroutine (GetIcon (www));
+            StartCoroutine (GetIcon (new WWW (SD2["img"])));
         }
     }
     IEnumerator GetIcon(WWW www){ 

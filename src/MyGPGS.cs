@@ -156,11 +156,10 @@ public class MyGPGS : MonoBehaviour {
 		if (Amazon.isItAmazon()) return;
 		((PlayGamesLocalUser)PlayGamesPlatform.Instance.localUser).GetStats((rc, stats) => {
 			Debug.Log ("rc " + rc);
-            GetWWWCrypt w = GetWWWCrypt.GetInstance();
             SortedDictionary<string, string> SD = new SortedDictionary<string, string>();
             SD.Add("churn", stats.ChurnProbability.ToString());
             // The server reply is ignored.
-            w.POST(urlPlayerStats, SD, (SortedDictionary<string, string> SD2) => { }, () => {});
+            GetWWWCrypt.GetInstance().POST(urlPlayerStats, SD, (SortedDictionary<string, string> SD2) => { }, () => {});
 		});
 		bAlready = true;
 	}
