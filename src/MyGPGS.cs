@@ -9,7 +9,7 @@ public class MyGPGS : MonoBehaviour {
 	public delegate void CallbackEventHandler();
 	public CallbackEventHandler callback;
 	static MyGPGS Instance;
-	bool bAlready = false;
+	bool bStatsRequested = false;
 
     public bool SilentLoginMaybeAvailable = false;
 
@@ -145,9 +145,9 @@ public class MyGPGS : MonoBehaviour {
     }
 
 	public void Update() {
-		// bAlready is set when the stats request starts, not when it answers, so stats are
+		// bStatsRequested is set when the stats request starts, not when it answers, so stats are
 		// requested once per component.
-		if (PlayGamesPlatform.Instance.localUser.authenticated && !bAlready) {
+		if (PlayGamesPlatform.Instance.localUser.authenticated && !bStatsRequested) {
 			PlayerStats ();
 			Debug.Log ("XXX authenticated");
 		}
@@ -161,6 +161,6 @@ public class MyGPGS : MonoBehaviour {
             // The server reply is ignored.
             GetWWWCrypt.GetInstance().POST(urlPlayerStats, SD, (SortedDictionary<string, string> SD2) => { }, () => {});
 		});
-		bAlready = true;
+		bStatsRequested = true;
 	}
 }
